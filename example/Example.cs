@@ -21,7 +21,7 @@ for (var index = 0; index < PickupCatalog.defs.Count; index++)
     terminal.DropPickup(false);
 }
 
-foreach (var (info, _) in PickupDropletController.droplets)
+foreach (var info in PickupDropletController.droplets)
 {
     Console.WriteLine($"{PickupCatalog.GetPickupDef(info.pickup.pickupIndex).nameToken}: flags {info.artifactFlag}, decay {info.pickup.decayValue}");
 }

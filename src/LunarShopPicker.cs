@@ -113,9 +113,10 @@ namespace LunarShopPicker
                         position = position,
                         duplicated = isDuplicated
                     };
-                    // The SHOP flag is OR-ed in rather than assigned, so any flags already set on
-                    // the info are kept.
-                    info.artifactFlag |= GenericPickupController.PickupArtifactFlag.SHOP;
+                    // The SHOP and COMMAND flags are OR-ed in rather than assigned, so any flags
+                    // already set on the info are kept; COMMAND makes the droplet a choice cube.
+                    info.artifactFlag |= GenericPickupController.PickupArtifactFlag.SHOP |
+                                         GenericPickupController.PickupArtifactFlag.COMMAND;
                     PickupDropletController.CreatePickupDroplet(info, position, velocity);
                 }
             }

@@ -32,7 +32,7 @@ namespace RoR2
     public class GenericPickupController
     {
         [Flags]
-        public enum PickupArtifactFlag { SHOP = 1 }
+        public enum PickupArtifactFlag { SHOP = 1, COMMAND = 2 }
 
         public struct CreatePickupInfo
         {
@@ -46,9 +46,9 @@ namespace RoR2
 
     public static class PickupDropletController
     {
-        public static List<(GenericPickupController.CreatePickupInfo info, Vector3 velocity)> droplets = new();
+        public static List<GenericPickupController.CreatePickupInfo> droplets = new();
 
-        public static void CreatePickupDroplet(GenericPickupController.CreatePickupInfo info, Vector3 position, Vector3 velocity) => droplets.Add((info, velocity));
+        public static void CreatePickupDroplet(GenericPickupController.CreatePickupInfo info, Vector3 position, Vector3 velocity) => droplets.Add(info);
     }
 
     public class ShopTerminalBehavior : MonoBehaviour
@@ -71,7 +71,6 @@ namespace RoR2
             var info = new GenericPickupController.CreatePickupInfo
             {
                 position = position,
-                rotation = Quaternion.identity,
                 pickup = CurrentPickup(),
                 duplicated = isDuplicated
             };

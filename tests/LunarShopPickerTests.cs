@@ -32,17 +32,17 @@ public class LunarShopPickerTests
     [Theory]
     [InlineData(ItemStorageType.SingleUse, 2, 3, 6, 1f)]
     [InlineData(ItemStorageType.Rental, 0, 0, 1, 0f)]
-    public void LunarBazaarBuyDropsShopDroplets(ItemStorageType storage, int debt, int dropAmount, int count, float decay)
+    public void LunarBazaarBuyDropsChoiceCubes(ItemStorageType storage, int debt, int dropAmount, int count, float decay)
     {
         var terminal = new ShopTerminalBehavior { storageType = storage, debt = debt, dropAmount = dropAmount };
         Buy(terminal, 0, "Bazaar", true, true);
         Assert.Equal(count, droplets.Count);
         Assert.All(droplets, droplet =>
         {
-            Assert.Equal(GenericPickupController.PickupArtifactFlag.SHOP, droplet.info.artifactFlag);
-            Assert.Equal(decay, droplet.info.pickup.decayValue);
-            Assert.Equal(storage == ItemStorageType.Rental, droplet.info.pickup.isRental);
-            Assert.True(droplet.info.duplicated);
+            Assert.Equal(GenericPickupController.PickupArtifactFlag.SHOP | GenericPickupController.PickupArtifactFlag.COMMAND, droplet.artifactFlag);
+            Assert.Equal(decay, droplet.pickup.decayValue);
+            Assert.Equal(storage == ItemStorageType.Rental, droplet.pickup.isRental);
+            Assert.True(droplet.duplicated);
         });
         Assert.True(terminal.hasBeenPurchased);
         Assert.Equal(0, terminal.debt);
@@ -59,7 +59,7 @@ public class LunarShopPickerTests
     {
         var terminal = new ShopTerminalBehavior { debt = 2 };
         Buy(terminal, index, scene, server, enabled);
-        Assert.Equal(0, (int)Assert.Single(droplets).info.artifactFlag);
+        Assert.Equal(0, (int)Assert.Single(droplets).artifactFlag);
         Assert.Equal(2, terminal.debt);
     }
 }
