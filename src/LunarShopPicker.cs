@@ -59,8 +59,8 @@ namespace LunarShopPicker
                 return true;
             }
 
-            var purchased = __instance.CurrentPickup();
-            var pickupDef = PickupCatalog.GetPickupDef(purchased.pickupIndex);
+            var pickup = __instance.CurrentPickup();
+            var pickupDef = PickupCatalog.GetPickupDef(pickup.pickupIndex);
             if (pickupDef == null || pickupDef.itemTier != ItemTier.Lunar)
             {
                 // 非月轮商品（或无效条目）：保持游戏原始行为。
@@ -81,7 +81,6 @@ namespace LunarShopPicker
 
             // 复刻游戏的购买收尾：衰减值 / 租赁处理（我们跳过原始 DropPickup，需自行完成）
             __instance.SetHasBeenPurchased(true);
-            var pickup = purchased;
             switch (__instance.storageType)
             {
                 case ItemStorageType.SingleUse:
